@@ -49,6 +49,9 @@ namespace UnityEngine
             mouseDown = mouseUp = false;
         }
 
+        // The first object of the scene with that name.
+        public static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name);
+
         // The builder makes the scene's content in code, as the scene file would hold it.
         public static void AddScene(int buildIndex, Action build) => scenes[buildIndex] = build;
 
