@@ -9,8 +9,9 @@ UnityEngine.Random.InitState(1);
 Scenes.Register();
 SceneManager.LoadScene(0);
 Host.Frame();
-Play.Step("1. Title screen: press start (ShowBackground.InGame)");
-Host.Find("Title").GetComponent<ShowBackground>().InGame();
+var title = Host.Find("Title").GetComponent<ShowBackground>();
+Play.Step("1. Title screen showing " + (title.bird1.activeSelf ? "bird1" : "plant1") + ": press start (ShowBackground.InGame)");
+title.InGame();
 Host.Frame();
 Play.Step("Map screen: choose Map1 (MapSelect.Selected)");
 Host.Find("Map1").GetComponent<MapSelect>().Selected();
@@ -52,7 +53,8 @@ Play.Step("Stars shown: " + GameManager.instance.starsUI.Count(s => s.activeSelf
 Play.Step("4. Next level (GameManager.NextLevel)");
 GameManager.instance.NextLevel();
 Host.Frame();
-Play.Step("Loaded: scene " + Host.Scene + ", " + PlayerPrefs.GetString("nowMap") + "_" + PlayerPrefs.GetString("nowLevel"));
+var loaded = PlayerPrefs.GetString("nowMap") + "_" + PlayerPrefs.GetString("nowLevel");
+Play.Step("Loaded: scene " + Host.Scene + ", " + loaded + (Host.Find(loaded + "(Clone)") ? " stands" : " is missing"));
 
 // The player's hand: the mouse on the screen, and frames until something shows.
 public static class Play

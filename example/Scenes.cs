@@ -45,7 +45,7 @@ public static class Scenes
             skill.eatMusic = Sound(go, "eat");
         });
         foreach (var path in Enumerable.Range(1, 10).Select(i => "Map1_levelL" + i).Append("Map666_levelL1"))
-            Host.Prefab(() => Level(plants ?? Plants, pigs ?? Pigs), path);
+            Host.Prefab(() => Level(path, plants ?? Plants, pigs ?? Pigs), path);
     }
 
     static GameObject Prefab(string name, string tag, Action<GameObject> fill) => Host.Prefab(() =>
@@ -147,9 +147,9 @@ public static class Scenes
     // A level: GameManager with its panels and sounds, the slingshot, the plants waiting at it (the
     // first one on it) and the pigs, on the ground. A Door guards the pig before it; MuBei and
     // KingDancer have three tomb pigs each.
-    public static GameObject Level(string[] plantTypes, string[] pigTypes)
+    public static GameObject Level(string name, string[] plantTypes, string[] pigTypes)
     {
-        var level = Obj("Level");
+        var level = Obj(name);
         var ground = Obj("Ground", level, new Vector3(0, -3), "Ground");
         ground.AddComponent<Collider2D>();
         ground.AddComponent<EggGround>().boomObj = boom;

@@ -6,6 +6,7 @@
  * DestroySelf then spawns the explosion, removes the plant from GameManager.instance.birds and
  * calls Next. The static seat object is shared by every Plant instance.
  */
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -486,10 +487,15 @@ public class Plant : MonoBehaviour
         return findObj;
     }
 
-    private void StopGameObject(GameObject bulletObj)
+    private IEnumerator StopGameObject(GameObject bulletObj, float delay)
     {
-        Rigidbody2D rb = bulletObj.GetComponent<Rigidbody2D>();
-        rb.velocity = new Vector3(0, 0, 0);
+        yield return new WaitForSeconds(delay);
+        // A bullet already gone by then is left alone.
+        if (null != bulletObj)
+        {
+            Rigidbody2D rb = bulletObj.GetComponent<Rigidbody2D>();
+            rb.velocity = new Vector3(0, 0, 0);
+        }
     }
 
     private void SunShine()
@@ -505,7 +511,7 @@ public class Plant : MonoBehaviour
             // Random.Range(1, 5) returns 1 to 4, so each bullet is nudged along the plant's up
             // axis by 1 to 4 × deltaTime.
             newbullet.transform.Translate(transform.up * Random.Range(1, 5) * Time.deltaTime, Space.World);
-            Invoke("StopGameObject", 0.4f * Random.Range(1f, 2f));
+            StartCoroutine(StopGameObject(newbullet, 0.4f * Random.Range(1f, 2f)));
         }
     }
 

@@ -1,5 +1,8 @@
 // Shared by the tests: the game's scenes and levels as example/ builds them, run one test at a time
 // since the engine stand-in's state is global.
+using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,6 +15,7 @@ static class Game
     public static void Start(string[] plants = null, string[] pigs = null)
     {
         Host.Reset();
+        UnityEngine.Random.InitState(0);
         Scenes.Register(plants, pigs);
     }
 
@@ -26,4 +30,41 @@ static class Game
         Host.Frame();
         return GameManager.instance;
     }
+
+    // The first plant of a level with these plants, launched with a full pull and flying for 0.2 s.
+    public static Plant Flying(params string[] plants)
+    {
+        var plant = Level(plants).birds[0];
+        Play.Launch(plant, plant.middlePos.position + new Vector3(-2, -1));
+        Host.Run(0.2f);
+        return plant;
+    }
+
+    // A click of button 0 over the world point, and the frame that reads it.
+    public static void Click(Vector3 world)
+    {
+        Host.MouseDown(Play.Screen(world));
+        Host.Frame();
+    }
+
+    public static GameObject[] Named(string name) => Host.Objects.Where(o => o.name == name).ToArray();
+
+    // What the game writes while the action runs.
+    public static string Output(Action action)
+    {
+        var console = Console.Out;
+        var written = new StringWriter();
+        Console.SetOut(written);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return written.ToString();
+    }
+
+    public static int Count(this string output, string line) => output.Split('\n').Count(l => l.Trim() == line);
 }

@@ -49,7 +49,9 @@ namespace UnityEngine
             mouseDown = mouseUp = false;
         }
 
-        // The first object of the scene with that name.
+        // The objects of the scene, and the first of them with a name.
+        public static IEnumerable<GameObject> Objects => objects;
+
         public static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name);
 
         // The builder makes the scene's content in code, as the scene file would hold it.
