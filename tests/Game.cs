@@ -12,17 +12,17 @@ using Xunit;
 static class Game
 {
     // A fresh engine with the example's scenes; the levels hold the given plants and pigs.
-    public static void Start(string[] plants = null, string[] pigs = null)
+    public static void Start(string[] plants = null, string[] pigs = null, int seed = 0)
     {
         Host.Reset();
-        UnityEngine.Random.InitState(0);
+        UnityEngine.Random.InitState(seed);
         Scenes.Register(plants, pigs);
     }
 
     // Scene 3 with Map1_levelL1 built and started.
-    public static GameManager Level(string[] plants = null, string[] pigs = null)
+    public static GameManager Level(string[] plants = null, string[] pigs = null, int seed = 0)
     {
-        Start(plants, pigs);
+        Start(plants, pigs, seed);
         PlayerPrefs.SetString("nowMap", "Map1");
         PlayerPrefs.SetString("nowLevel", "levelL1");
         SceneManager.LoadScene(3);
