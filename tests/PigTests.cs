@@ -107,3 +107,191 @@ public class PigTests
         Assert.All(caps, c => Assert.False(c));
     }
 }
+
+public class PigSkillTests
+{
+    static GameObject Near(string tag, Vector3 at)
+    {
+        var go = new GameObject(tag) { tag = tag };
+        go.transform.position = at;
+        return go;
+    }
+
+    [Theory]
+    [InlineData("Plant", 3)]
+    [InlineData("Bullet", 4)]
+    public void BangPigSwingsAndHopsOnceWhenAPlantOrBulletComesNear(string tag, float reach)
+    {
+        var pig = Game.Level(pigs: new[] { "BangPig" }).pigs[0];
+        var body = pig.GetComponent<Rigidbody2D>();
+        var bat = Host.Find("Bat(Clone)").transform;
+        var near = Near(tag, pig.transform.position + new Vector3(-reach - 0.1f, 0));
+        Host.Frame();
+        Assert.Equal(0, body.velocity.magnitude);
+        var swing = bat.eulerAngles.z;
+        near.transform.position += new Vector3(0.2f, 0);
+        Host.Frame();
+        Assert.True(body.velocity.y >= 10);
+        Host.Frame();
+        Assert.NotEqual(swing, bat.eulerAngles.z);
+        body.velocity = default;
+        Host.Run(0.5f);
+        Assert.Equal(0, body.velocity.magnitude);
+    }
+
+    [Fact]
+    public void BucketPigGivesPigsBucketsFromFiveSecondsOnWhileOthersAreLeft()
+    {
+        var manager = Game.Level(pigs: new[] { "BucketPig", "Pig" });
+        var animator = manager.pigs[0].GetComponent<Animator>();
+        Host.Run(4.9f);
+        Assert.False(animator.GetBool("isCreateBucket"));
+        Host.Run(0.2f);
+        Assert.True(animator.GetBool("isCreateBucket"));
+        Host.Run(2.9f);
+        var soldier = Assert.Single(GameObject.FindGameObjectsWithTag("SoldierPig"));
+        Assert.Equal(125, soldier.GetComponent<Pig>().pigBlood);
+        Assert.Equal(soldier.transform, Host.Find("Bucket(Clone)").transform.parent);
+        Host.Run(7.9f);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("SoldierPig").Length);
+        Host.Run(5);
+        Assert.False(animator.GetBool("isCreateBucket"));
+    }
+
+    [Fact]
+    public void PinkPigTurnsToPaperOnceAtHurtBloodAndThePaperThenBlocks()
+    {
+        var manager = Game.Level(pigs: new[] { "PinkPig" });
+        var pig = manager.pigs[0];
+        var paper = Host.Find("Paper");
+        var bullet = Near("Bullet", default);
+        Host.Collide(paper, bullet, default);
+        Host.Frame();
+        Assert.True(bullet);
+        pig.pigBlood = pig.hurtBlood;
+        var output = Game.Output(() => Host.Run(0.5f));
+        Assert.Equal(1, output.Count("sound: paper"));
+        Assert.True(pig.GetComponent<Animator>().GetBool("isPaper"));
+        var plant = manager.birds[0];
+        Host.Collide(paper, plant.gameObject, default);
+        Host.Collide(paper, bullet, default);
+        Host.Frame();
+        Assert.False(plant);
+        Assert.False(bullet);
+        Assert.Equal(pig.hurtBlood - 1, pig.pigBlood);
+    }
+
+    [Fact]
+    public void GLQPigRunsOrThrowsBombsOnItsAnimationEvents()
+    {
+        var pig = Game.Level(pigs: new[] { "GLQPig" }).pigs[0].gameObject;
+        var animator = pig.GetComponent<Animator>();
+        GameObject[] Bombs() => Game.Named("Bomb(Clone)");
+        for (int tries = 0; !animator.GetBool("isAttack"); tries++)
+        {
+            pig.SendMessage("GLQPigEndSkill");
+            pig.SendMessage("Attack");
+            Assert.NotEqual(animator.GetBool("isRun"), animator.GetBool("isAttack"));
+            Assert.True(tries < 30);
+        }
+        pig.SendMessage("BeginGLQAttack");
+        Host.Run(0.5f);
+        Assert.Equal(2, Bombs().Length);
+        Assert.True(Bombs()[0].GetComponent<Rigidbody2D>().velocity.y > 0);
+        pig.SendMessage("StopGLQAttack");
+        Host.Run(0.5f);
+        Assert.Equal(2, Bombs().Length);
+        pig.SendMessage("GLQPigEndSkill");
+        Assert.False(animator.GetBool("isAttack"));
+    }
+
+    [Fact]
+    public void GLQBombDestroysPlantsAndBulletsThatHitItAndExplodesAfterFiveSeconds()
+    {
+        var manager = Game.Level(pigs: new[] { "GLQPig" });
+        var bomb = Object.Instantiate(manager.pigs[0].skillObjects[0], new Vector3(0, 5), Quaternion.identity);
+        var plant = manager.birds[0];
+        var bullet = Near("Bullet", default);
+        Host.Collide(bomb, plant.gameObject, default);
+        Host.Collide(bomb, bullet, default);
+        Host.Frame();
+        Assert.False(plant);
+        Assert.False(bullet);
+        Host.Run(4.9f);
+        Assert.True(bomb);
+        Host.Run(0.2f);
+        Assert.False(bomb);
+        Assert.Contains(Game.Named("Boom(Clone)"), b => b.transform.position.Equals(bomb.transform.position));
+    }
+
+    [Fact]
+    public void DoorFollowsItsPigAndStaysWhenItGoes()
+    {
+        Game.Level(pigs: new[] { "Pig", "Door" });
+        var pig = Host.Find("Pig");
+        var door = Host.Find("Door").transform;
+        pig.transform.position = new Vector3(2, 3);
+        Host.Frame();
+        Assert.Equal(1.5f, door.position.x, 4);
+        Assert.Equal(3.2f, door.position.y, 4);
+        pig.GetComponent<Pig>().Dead();
+        Host.Run(0.1f);
+        Assert.Equal(1.5f, door.position.x, 4);
+    }
+
+    [Fact]
+    public void MuBeiDeathSendsItsTombPigsFiveUp()
+    {
+        var manager = Game.Level(pigs: new[] { "MuBei" });
+        var mubei = manager.pigs[0];
+        var at = mubei.transform.position;
+        mubei.Dead();
+        Host.Run(1);
+        var ups = new[] { new Vector3(-1, 5), new Vector3(1, 5), new Vector3(0, 5) };
+        Assert.All(mubei.muBeiPigs.Select((t, i) => Vector3.Distance(t.transform.position, at + ups[i])), d => Assert.InRange(d, 0, 0.1f));
+        Assert.All(mubei.muBeiPigs, t => Assert.Equal(RigidbodyType2D.Dynamic, t.GetComponent<Rigidbody2D>().bodyType));
+        Assert.Equal(3, manager.pigs.Count);
+    }
+
+    [Fact]
+    public void KingDancerBringsOutATombPigAnAttackOnAlternateSidesAndItsDeathKillsTheRest()
+    {
+        var manager = Game.Level(pigs: new[] { "KingDancer" });
+        var king = manager.pigs[0];
+        var tombs = king.muBeiPigs;
+        king.gameObject.SendMessage("Attack");
+        king.gameObject.SendMessage("Attack");
+        Host.Run(1);
+        Assert.Equal(king.transform.position + new Vector3(2, 4), tombs[0].transform.position);
+        Assert.Equal(king.transform.position + new Vector3(-2, 4), tombs[1].transform.position);
+        Assert.Equal(king.transform.position + new Vector3(0, -5), tombs[2].transform.position);
+        king.Dead();
+        Host.Frame();
+        Assert.True(tombs[0] && tombs[1]);
+        Assert.False(tombs[2]);
+        Assert.Equal(2, manager.pigs.Count);
+    }
+
+    [Fact]
+    public void EggHittingAPigGoesAndEggGroundBlowsUpOneEggWhereItTouched()
+    {
+        var manager = Game.Level(pigs: new[] { "Pig", "Egg", "Egg", "Egg" });
+        var eggs = Game.Named("Egg");
+        var ground = Host.Find("Ground");
+        Host.Collide(eggs[0], manager.pigs[0].gameObject, default);
+        Host.Run(0.05f);
+        Assert.True(eggs[0]);
+        Host.Run(0.1f);
+        Assert.False(eggs[0]);
+        Assert.Equal(50, manager.pigs[0].pigBlood);
+
+        var touched = eggs[1].transform.position;
+        Host.Trigger(ground, eggs[1], stay: true);
+        Host.Trigger(ground, eggs[2]);
+        eggs[1].transform.position += new Vector3(0, 5);
+        Host.Run(0.6f);
+        Assert.False(eggs[1]);
+        Assert.True(eggs[2]);
+        Assert.Contains(Game.Named("Boom(Clone)"), b => b.transform.position.Equals(touched));
+    }
+}
