@@ -47,6 +47,14 @@ static class Game
         Host.Frame();
     }
 
+    // An object that the host puts in the scene with only a tag, as a contact of the game's objects.
+    public static GameObject Tagged(string tag, Vector3 at = default)
+    {
+        var go = new GameObject(tag) { tag = tag };
+        go.transform.position = at;
+        return go;
+    }
+
     public static GameObject[] Named(string name) => Host.Objects.Where(o => o.name == name).ToArray();
 
     // What the game writes while the action runs.

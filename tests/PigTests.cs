@@ -4,13 +4,6 @@ using Xunit;
 
 public class PigTests
 {
-    static GameObject Near(string tag, Vector3 at)
-    {
-        var go = new GameObject(tag) { tag = tag };
-        go.transform.position = at;
-        return go;
-    }
-
     [Fact]
     public void ContactTakesBloodShowsHurtOnceAndKillsAtZero()
     {
@@ -60,7 +53,7 @@ public class PigTests
     {
         var manager = Game.Level(new[] { tag == "Plant" ? kind : "PeaShooter" }, new[] { "Pig", pigType });
         var pig = Host.Find(pigType).GetComponent<Pig>();
-        var other = tag == "Plant" ? manager.birds[0].gameObject : Near(tag, default);
+        var other = tag == "Plant" ? manager.birds[0].gameObject : Game.Tagged(tag);
         if (tag == "Bullet") other.AddComponent<Bullet>().bulletType = kind;
         if (tag == "Skill") other.AddComponent<PlantSkill>().plantType = kind;
         (other.GetComponent<Rigidbody2D>() ?? other.AddComponent<Rigidbody2D>()).mass = mass;
@@ -73,9 +66,9 @@ public class PigTests
     {
         var manager = Game.Level(pigs: new[] { "Pig", "Pig" });
         var (eaten, shouted) = (manager.pigs[0], manager.pigs[1]);
-        var eat = Near("Skill", default);
+        var eat = Game.Tagged("Skill");
         eat.AddComponent<PlantSkill>().plantType = "EatFlower";
-        var dpg = Near("Skill", default);
+        var dpg = Game.Tagged("Skill");
         dpg.AddComponent<PlantSkill>().plantType = "DPG";
         Host.Collide(eat, eaten.gameObject, default);
         Host.Collide(dpg, shouted.gameObject, default);
@@ -110,13 +103,6 @@ public class PigTests
 
 public class PigSkillTests
 {
-    static GameObject Near(string tag, Vector3 at)
-    {
-        var go = new GameObject(tag) { tag = tag };
-        go.transform.position = at;
-        return go;
-    }
-
     [Theory]
     [InlineData("Plant", 3)]
     [InlineData("Bullet", 4)]
@@ -125,7 +111,7 @@ public class PigSkillTests
         var pig = Game.Level(pigs: new[] { "BangPig" }).pigs[0];
         var body = pig.GetComponent<Rigidbody2D>();
         var bat = Host.Find("Bat(Clone)").transform;
-        var near = Near(tag, pig.transform.position + new Vector3(-reach - 0.1f, 0));
+        var near = Game.Tagged(tag, pig.transform.position + new Vector3(-reach - 0.1f, 0));
         Host.Frame();
         Assert.Equal(0, body.velocity.magnitude);
         var swing = bat.eulerAngles.z;
@@ -164,7 +150,7 @@ public class PigSkillTests
         var manager = Game.Level(pigs: new[] { "PinkPig" });
         var pig = manager.pigs[0];
         var paper = Host.Find("Paper");
-        var bullet = Near("Bullet", default);
+        var bullet = Game.Tagged("Bullet");
         Host.Collide(paper, bullet, default);
         Host.Frame();
         Assert.True(bullet);
@@ -211,7 +197,7 @@ public class PigSkillTests
         var manager = Game.Level(pigs: new[] { "GLQPig" });
         var bomb = Object.Instantiate(manager.pigs[0].skillObjects[0], new Vector3(0, 5), Quaternion.identity);
         var plant = manager.birds[0];
-        var bullet = Near("Bullet", default);
+        var bullet = Game.Tagged("Bullet");
         Host.Collide(bomb, plant.gameObject, default);
         Host.Collide(bomb, bullet, default);
         Host.Frame();
