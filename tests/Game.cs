@@ -31,10 +31,10 @@ static class Game
         return GameManager.instance;
     }
 
-    // The first plant of a level with these plants, launched with a full pull and flying for 0.2 s.
-    public static Plant Flying(params string[] plants)
+    // The plant of a level with it alone, launched with a full pull and flying for 0.2 s.
+    public static Plant Flying(string type, string[] pigs = null, int seed = 0)
     {
-        var plant = Level(plants).birds[0];
+        var plant = Level(new[] { type }, pigs, seed).birds[0];
         Play.Launch(plant, plant.middlePos.position + new Vector3(-2, -1));
         Host.Run(0.2f);
         return plant;

@@ -114,11 +114,8 @@ public class PlantSkillTests
     [Fact]
     public void YaoYaoBeiGlidesToTheNearestMuBeiAndKillsItWithItsTombPigs()
     {
-        var manager = Game.Level(new[] { "YaoYaoBei" }, new[] { "MuBei", "MuBei" });
-        var plant = manager.birds[0];
-        Play.Launch(plant, plant.middlePos.position + new Vector3(-2, -1));
-        Host.Run(0.2f);
-        var near = manager.pigs[0];
+        var plant = Game.Flying("YaoYaoBei", new[] { "MuBei", "MuBei" });
+        var near = GameManager.instance.pigs[0];
         Game.Click(plant.transform.position);
         Host.Run(0.7f);
         Assert.InRange(Vector3.Distance(near.transform.position, plant.transform.position), 0, 0.1f);
@@ -126,7 +123,7 @@ public class PlantSkillTests
         Host.Frame();
         Assert.False(near);
         Assert.All(near.muBeiPigs, t => Assert.False(t));
-        Assert.Equal(4, manager.pigs.Count);
+        Assert.Equal(4, GameManager.instance.pigs.Count);
     }
 
     [Theory]
@@ -134,10 +131,7 @@ public class PlantSkillTests
     [InlineData(42, 5)] // this seed rolls the 1% surprise
     public void EatFlowerLeavesItsSkillTenBelowTheSlingshotFiveOnASurprise(int seed, int skills)
     {
-        var manager = Game.Level(new[] { "EatFlower" }, seed: seed);
-        var plant = manager.birds[0];
-        Play.Launch(plant, plant.middlePos.position + new Vector3(-2, -1));
-        Host.Run(0.2f);
+        var plant = Game.Flying("EatFlower", seed: seed);
         Host.Collide(plant.gameObject, Host.Find("Ground"), default);
         Assert.True(Play.Until(() => !plant));
         var left = Game.Named("EatFlowerSkill(Clone)").Select(s => s.transform.position).OrderBy(p => p.x).ToArray();

@@ -64,11 +64,9 @@ namespace UnityEngine
                 if (!components.Any(r.required.IsInstanceOfType)) AddComponent(r.required);
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
-            foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-                if (f.GetValue(c) == null && f.FieldType.IsArray)
-                    f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if (f.GetValue(c) == null && typeof(IList).IsAssignableFrom(f.FieldType))
-                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
+            foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.GetValue(c) == null))
+                if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (typeof(IList).IsAssignableFrom(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
             components.Add(c);
             Host.Wake(this);
             return c;
