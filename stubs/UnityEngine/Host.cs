@@ -93,10 +93,10 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(b => Runs(b) && b.started)) Message(b, "Update");
             for (Timer t; (t = timers.Where(x => x.due <= Time.time && x.frame < frames).OrderBy(x => x.due).FirstOrDefault()) != null;)
             {
-                if (t.repeat > 0) t.due += t.repeat;
+                if (t.repeat > 0 && !t.owner.destroyed) t.due += t.repeat;
                 else timers.Remove(t);
-                if (t.owner.destroyed) timers.Remove(t);
-                else if (t.routine != null) Step(t.owner, t.routine);
+                if (t.owner.destroyed) continue;
+                if (t.routine != null) Step(t.owner, t.routine);
                 else Message(t.owner, t.method);
             }
             Input.down = Input.up = false;
