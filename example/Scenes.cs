@@ -13,7 +13,8 @@ public static class Scenes
     static GameObject boom, seat, cap, bat, bucket, bomb, peaBullet, sunBullet, redBird, yellowBird, xpgDrop, eatFlowerSkill;
 
     // Build indexes as the game loads them: 0 title, 1 maps and level list, 2 loading, 3 level. The
-    // level prefabs "Map1_levelL1" to "Map1_levelL10" and "Map666_levelL1" hold the given plants and pigs.
+    // level prefabs "Map1_levelL1" to "Map1_levelL10", "Map2_levelL1" to "Map2_levelL10" and
+    // "Map666_levelL1" hold the given plants and pigs.
     public static void Register(string[] plants = null, string[] pigs = null)
     {
         Host.AddScene(0, Title);
@@ -44,7 +45,7 @@ public static class Scenes
             skill.plantType = "EatFlower";
             skill.eatMusic = Sound(go, "eat");
         });
-        foreach (var path in Enumerable.Range(1, 10).Select(i => "Map1_levelL" + i).Append("Map666_levelL1"))
+        foreach (var path in new[] { "Map1", "Map2" }.SelectMany(map => Enumerable.Range(1, 10).Select(i => map + "_levelL" + i)).Append("Map666_levelL1"))
             Host.Prefab(() => Level(path, plants ?? Plants, pigs ?? Pigs), path);
     }
 

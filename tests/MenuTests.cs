@@ -58,6 +58,12 @@ public class MenuTests
         PlayerPrefs.SetInt("totalNum", 3);
         LoadMaps();
         Assert.False(Map("Map2").locks.activeSelf);
+        Map("Map2").Selected();
+        Host.Frame();
+        Host.Find("L1").GetComponent<ListSelect>().Selected();
+        var errors = Game.Output(() => Play.Until(() => Host.Scene == 3 && GameManager.instance));
+        Assert.True(Host.Find("Map2_levelL1(Clone)") && GameManager.instance);
+        Assert.DoesNotContain("Exception", errors);
     }
 
     [Fact]
