@@ -146,8 +146,9 @@ public static class Scenes
     }
 
     // A level: GameManager with its panels and sounds, the slingshot, the plants waiting at it (the
-    // first one on it) and the pigs, on the ground. A Door guards the pig before it; MuBei and
-    // KingDancer have three tomb pigs each.
+    // first one on it; the hit object that DPG's attack animation shows is a "DPG" skill) and the
+    // pigs, on the ground. A Door guards the pig before it; MuBei and KingDancer have three tomb
+    // pigs each.
     public static GameObject Level(string name, string[] plantTypes, string[] pigTypes)
     {
         var level = Obj(name);
@@ -202,7 +203,9 @@ public static class Scenes
             plant.AttackMusic = Sound(go, plantTypes[i] + "Attack");
             plant.specialVoice = Sound(go, "surprise");
             plant.particleSystem = go.AddComponent<ParticleSystem>();
-            plant.DPGHitObj = Obj("DPGHit", go, go.transform.position, active: false);
+            plant.DPGHitObj = Obj("DPGHit", go, go.transform.position, "Skill", false);
+            plant.DPGHitObj.AddComponent<CircleCollider2D>();
+            plant.DPGHitObj.AddComponent<PlantSkill>().plantType = "DPG";
             manager.birds.Add(plant);
         }
 

@@ -40,6 +40,13 @@ static class Game
         return plant;
     }
 
+    // The plant's DPG hit object, shown as the attack animation shows it.
+    public static GameObject DPGHit(Plant plant)
+    {
+        plant.DPGHitObj.SetActive(true);
+        return plant.DPGHitObj;
+    }
+
     // A click of button 0 over the world point, and the frame that reads it.
     public static void Click(Vector3 world)
     {

@@ -51,11 +51,11 @@ public class PigTests
     [InlineData("Skill", "DPG", "Door", 1, 9, 1500)]
     public void DamageFollowsTheContactsTagAndThePigsType(string tag, string kind, string pigType, float mass, float speed, float damage)
     {
-        var manager = Game.Level(new[] { tag == "Plant" ? kind : "PeaShooter" }, new[] { "Pig", pigType });
+        var manager = Game.Level(new[] { tag == "Plant" || kind == "DPG" ? kind : "PeaShooter" }, new[] { "Pig", pigType });
         var pig = Host.Find(pigType).GetComponent<Pig>();
-        var other = tag == "Plant" ? manager.birds[0].gameObject : Game.Tagged(tag);
+        var other = tag == "Plant" ? manager.birds[0].gameObject : kind == "DPG" ? Game.DPGHit(manager.birds[0]) : Game.Tagged(tag);
         if (tag == "Bullet") other.AddComponent<Bullet>().bulletType = kind;
-        if (tag == "Skill") other.AddComponent<PlantSkill>().plantType = kind;
+        if (tag == "Skill" && kind != "DPG") other.AddComponent<PlantSkill>().plantType = kind;
         (other.GetComponent<Rigidbody2D>() ?? other.AddComponent<Rigidbody2D>()).mass = mass;
         Host.Collide(other, pig.gameObject, new Vector2(0, speed));
         Assert.Equal(50 - damage, pig.pigBlood, 3);
@@ -64,18 +64,19 @@ public class PigTests
     [Fact]
     public void EatFlowerHurtsAPigOnceAndDPGOnceAFifthOfASecond()
     {
-        var manager = Game.Level(pigs: new[] { "Pig", "Pig" });
-        var (eaten, shouted) = (manager.pigs[0], manager.pigs[1]);
+        var plant = Game.Flying("DPG", new[] { "Pig", "CapPig" });
+        var (eaten, shouted) = (GameManager.instance.pigs[0], GameManager.instance.pigs[1]);
         var eat = Game.Tagged("Skill");
         eat.AddComponent<PlantSkill>().plantType = "EatFlower";
-        var dpg = Game.Tagged("Skill");
-        dpg.AddComponent<PlantSkill>().plantType = "DPG";
+        Game.Click(shouted.transform.position);
+        var dpg = Game.DPGHit(plant);
         Host.Collide(eat, eaten.gameObject, default);
         Host.Collide(dpg, shouted.gameObject, default);
         Host.Collide(eat, eaten.gameObject, default);
         Host.Collide(dpg, shouted.gameObject, default);
         Assert.Equal(20, eaten.pigBlood);
         Assert.Equal(20, shouted.pigBlood);
+        Assert.Equal("20", shouted.healthBar.bloodNum.text);
         Host.Run(0.25f);
         Host.Collide(eat, eaten.gameObject, default);
         Host.Collide(dpg, shouted.gameObject, default);
