@@ -63,7 +63,7 @@ public class BirdFly : MonoBehaviour
                 {
                 // Each bird is turned 180 degrees about Y relative to this spawner.
                 GameObject Bird= Instantiate(redBird,new Vector3(xPosition,yPosition,transform.position.z),Quaternion.Euler(transform.eulerAngles+new Vector3(0,180,0)));
-                rb.isKinematic=true;
+                Bird.GetComponent<Rigidbody2D>().isKinematic=true;
               if(null!=birdVoice){
                        AudioPlay(birdVoice.clip);
                     }
@@ -71,7 +71,7 @@ public class BirdFly : MonoBehaviour
                 else
                 {
                  GameObject Bird= Instantiate(yellowBird,new Vector3(xPosition,yPosition,transform.position.z),Quaternion.Euler(transform.eulerAngles+new Vector3(0,180,0)));
-                rb2.isKinematic=true;
+                Bird.GetComponent<Rigidbody2D>().isKinematic=true;
                  if(null!=birdVoice){
                        AudioPlay(birdVoice.clip);
                     }
@@ -81,7 +81,7 @@ public class BirdFly : MonoBehaviour
            {
                 
                GameObject Bird= Instantiate(redBird,new Vector3(xPosition,yPosition,transform.position.z),Quaternion.Euler(transform.eulerAngles+new Vector3(0,180,0)));
-                rb.isKinematic=true;
+                Bird.GetComponent<Rigidbody2D>().isKinematic=true;
                  if(null!=birdVoice){
                        AudioPlay(birdVoice.clip);
                     }

@@ -33,6 +33,7 @@ public class Pig : MonoBehaviour
 
     private bool isEatFlowerHurt = true;
     private bool isDPGHurt = true;
+    private bool isDead = false;
     private float DPGTime = 0;
     private float DPGHurtTime = 0.2f;
 
@@ -80,8 +81,8 @@ public class Pig : MonoBehaviour
         {
             skillObjs = new List<GameObject>();
             GameObject gameObject1 = Instantiate(skillObjects[0], transform.position + new Vector3(0, 2f, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
-            GameObject gameObject2 = Instantiate(skillObjects[1], transform.position + new Vector3(Mathf.Cos(60) * 2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
-            GameObject gameObject3 = Instantiate(skillObjects[2], transform.position + new Vector3(Mathf.Cos(60) * -2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
+            GameObject gameObject2 = Instantiate(skillObjects[1], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * 2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
+            GameObject gameObject3 = Instantiate(skillObjects[2], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * -2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
 
             skillObjs.Add(gameObject1);
             skillObjs.Add(gameObject2);
@@ -364,6 +365,11 @@ public class Pig : MonoBehaviour
                             weightNum = weightNum * 50;
                         }
                     }
+                    else
+                    {
+                        weightNum = 0;
+                        velocityNum = 0;
+                    }
                 }
             }
 
@@ -519,6 +525,11 @@ public class Pig : MonoBehaviour
 
     public void Dead()
     {
+        if (isDead)
+        {
+            return;
+        }
+        isDead = true;
 
         //移除猪的数组
         if (isPig)

@@ -73,7 +73,7 @@ public class PigTests
         Host.Collide(eat, eaten.gameObject, default);
         Host.Collide(dpg, shouted.gameObject, default);
         Host.Collide(eat, eaten.gameObject, default);
-        Host.Collide(dpg, shouted.gameObject, default);
+        Host.Collide(dpg, shouted.gameObject, new Vector2(0, 9));
         Assert.Equal(20, eaten.pigBlood);
         Assert.Equal(20, shouted.pigBlood);
         Assert.Equal("20", shouted.healthBar.bloodNum.text);

@@ -124,6 +124,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Rad2Deg = (float)(180 / Math.PI);
+        public const float Deg2Rad = (float)(Math.PI / 180);
 
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
