@@ -24,13 +24,9 @@ public class BirdFly : MonoBehaviour
     public int maxNum;
     public float maxLength;
     public float minLength;
-    private Rigidbody2D rb;
-    private Rigidbody2D rb2;
     public AudioSource birdVoice;
     void Awake()
     {
-        rb = birds[0].GetComponent<Rigidbody2D>();
-        rb2 = birds[1].GetComponent<Rigidbody2D>();
         redBird = birds[0];
         yellowBird = birds[1];
     }
