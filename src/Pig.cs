@@ -91,7 +91,6 @@ public class Pig : MonoBehaviour
         else if (pigType == "BangPig")
         {
             skillObjs = new List<GameObject>();
-            float maxRadius = collider2D.radius;
             int tempNum = Random.Range(0, 2);
             if (tempNum >= 1)
             {
@@ -379,7 +378,7 @@ public class Pig : MonoBehaviour
             {
                 if (pigBlood <= 0)
                 {
-                    healthBar.SetHealth((int)0);
+                    healthBar.SetHealth(0);
                 }
                 else
                 {
@@ -642,8 +641,7 @@ public class Pig : MonoBehaviour
             GameObject[] pigs = FindPigNormal();
             if (pigs != null && pigs.Length > 0)
             {
-                int length = pigs.Length;
-                int temp = Random.Range(0, length);
+                int temp = Random.Range(0, pigs.Length);
                 if (null != pigs[temp])
                 {
                     float tempRadius = pigs[temp].GetComponent<CircleCollider2D>().radius;
@@ -738,8 +736,7 @@ public class Pig : MonoBehaviour
     }
 
     private void ShakeCameraSkill(){
-        ShakeCamera tShake = ShakeCamera.shakeCamera;
-        tShake.enabled = true;
+        ShakeCamera.shakeCamera.enabled = true;
     }
 
 
@@ -778,8 +775,7 @@ public class Pig : MonoBehaviour
 
     GameObject[] FindPigNormal()
     {
-        GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("Pig");
-        return gameObjects;
+        return GameObject.FindGameObjectsWithTag("Pig");
     }
 
     private void CreateBucket()

@@ -374,7 +374,7 @@ public class Plant : MonoBehaviour
             float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
             transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
             // The extra -90° points the bullet's up axis along the plant's facing.
-            GameObject newbullet = Instantiate(bulletUsed, transform.position, Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));            
+            Instantiate(bulletUsed, transform.position, Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
             AudioPlay(AttackMusic.clip);
         }
         else if (plantType == "SunFlower")
@@ -713,9 +713,6 @@ public class Plant : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        float magnitude = collision.relativeVelocity.magnitude;
-        Rigidbody2D rigidbody = collision.rigidbody;
-
         string tag = "";
         if (null != collision.transform.tag)
         {
@@ -839,7 +836,7 @@ public class Plant : MonoBehaviour
         //把轨迹数组中第一个坐标设为出发点
         trajectoryPoss[0] = transform.position;
         //根据力算出物体射出的速度
-        Vector3 velocity = new Vector3(force.x, force.y, force.z) * flyNum * ThrowSpeed;
+        Vector3 velocity = force * flyNum * ThrowSpeed;
         //循环轨迹坐标的数量，这里从 1开始，因为 0 被定义为出发点坐标了
         for (int i = 1; i < trajectoryCount; i++)
         {
