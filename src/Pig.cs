@@ -80,13 +80,13 @@ public class Pig : MonoBehaviour
         if (pigType == "CapPig")
         {
             skillObjs = new List<GameObject>();
-            GameObject gameObject1 = Instantiate(skillObjects[0], transform.position + new Vector3(0, 2f, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
-            GameObject gameObject2 = Instantiate(skillObjects[1], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * 2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
-            GameObject gameObject3 = Instantiate(skillObjects[2], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * -2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
+            GameObject cap1 = Instantiate(skillObjects[0], transform.position + new Vector3(0, 2f, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
+            GameObject cap2 = Instantiate(skillObjects[1], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * 2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
+            GameObject cap3 = Instantiate(skillObjects[2], transform.position + new Vector3(Mathf.Cos(60 * Mathf.Deg2Rad) * -2, -1, 0), Quaternion.Euler(transform.eulerAngles + new Vector3(0, 0, -90)));
 
-            skillObjs.Add(gameObject1);
-            skillObjs.Add(gameObject2);
-            skillObjs.Add(gameObject3);
+            skillObjs.Add(cap1);
+            skillObjs.Add(cap2);
+            skillObjs.Add(cap3);
         }
         else if (pigType == "BangPig")
         {
@@ -646,20 +646,20 @@ public class Pig : MonoBehaviour
                 {
                     float tempRadius = pigs[temp].GetComponent<CircleCollider2D>().radius;
 
-                    GameObject gameObject = Instantiate(skillObjects[0], pigs[temp].transform.position + new Vector3(-(tempRadius / 5), tempRadius / 5, 0), Quaternion.Euler(pigs[temp].transform.eulerAngles + new Vector3(0, 0, 5)));
-                    gameObject.transform.parent = pigs[temp].transform;
+                    GameObject bucket = Instantiate(skillObjects[0], pigs[temp].transform.position + new Vector3(-(tempRadius / 5), tempRadius / 5, 0), Quaternion.Euler(pigs[temp].transform.eulerAngles + new Vector3(0, 0, 5)));
+                    bucket.transform.parent = pigs[temp].transform;
 
                     Vector3 oldScale = pigs[temp].transform.localScale;
-                    Vector3 photoOriginSize = gameObject.transform.localScale;
-                    gameObject.transform.localScale = photoOriginSize * (oldScale.x/0.96f);
+                    Vector3 bucketOriginSize = bucket.transform.localScale;
+                    bucket.transform.localScale = bucketOriginSize * (oldScale.x/0.96f);
 
                     pigs[temp].tag = "SoldierPig";
-                    Pig tt = pigs[temp].GetComponent<Pig>();
-                    tt.pigBlood = tt.pigBlood+75;
+                    Pig tPig = pigs[temp].GetComponent<Pig>();
+                    tPig.pigBlood = tPig.pigBlood+75;
 
                     if (null != hitClip)
                     {
-                        tt.hitClip = hitClip;
+                        tPig.hitClip = hitClip;
                     }
                 }
             }

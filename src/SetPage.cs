@@ -15,15 +15,15 @@ public class SetPage : MonoBehaviour
     {
         string Map = PlayerPrefs.GetString("nowMap");
         string Level = PlayerPrefs.GetString("nowLevel");
-        string data1 = Map.Substring(Map.IndexOf("Map") + 3);
-        string data2 = Level.Substring(Level.IndexOf("levelL") + 6);
+        string mapNum = Map.Substring(Map.IndexOf("Map") + 3);
+        string levelNum = Level.Substring(Level.IndexOf("levelL") + 6);
         if (Map == "Map666")
         {
             textShow.text = "无尽模式";
         }
         else
         {
-            textShow.text = data1 + " - " + data2;
+            textShow.text = mapNum + " - " + levelNum;
         }
     }
 }
